@@ -286,6 +286,7 @@ public class GUIManager : MonoBehaviour
 						{
 							sceneGUI[15].gameObject.SetActive(false);
 							addComment.SetActive(true);
+							hasClickOnShare = true;
 						}
 						//share on FB if it's login AND if comment is valid
 						else
@@ -304,7 +305,7 @@ public class GUIManager : MonoBehaviour
 					//picture
 					else if(i == 10 && !sceneGUI[10].GetComponent<ChangeButton>().enabled && sceneGUI[10].texture == sceneGUI[10].GetComponent<ChangeButton>().firstTexture)
 					{
-						
+						ScreenshoterTest.instance.SavePicture();
 					}
 					//mail
 					else if(i == 11 && !sceneGUI[10].GetComponent<ChangeButton>().enabled && !waiting.activeInHierarchy)

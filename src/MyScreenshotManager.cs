@@ -45,10 +45,8 @@ public class MyScreenshotManager : MonoBehaviour
         Destroy(rt);
 
         bytes = screenShot.EncodeToJPG();
-        // Each path is formatted separately, so the stored URL can differ from the written file
-        // when the second changes between calls.
         string filename = Application.persistentDataPath + "/Screenshots" + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".jpg";
-		lastScreenShotURL = Application.persistentDataPath + "/Screenshots" + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".jpg";
+		lastScreenShotURL = filename;
         System.IO.File.WriteAllBytes(filename, bytes);
         Debug.Log(string.Format("Took screenshot to: {0}", filename));
     }

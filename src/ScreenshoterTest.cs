@@ -26,11 +26,7 @@ public class ScreenshoterTest : MonoBehaviour
 		ScreenshotManager.ImageFinishedSaving += ImageAssetSaved;
 	}
 
-	/// <summary>
-	/// Polling runs in FixedUpdate, so a tap can be missed when no physics step falls on the frame
-	/// it began.
-	/// </summary>
-	void FixedUpdate () 
+	void Update () 
 	{
 		if(Input.touchCount > 0)
 		{
@@ -92,7 +88,7 @@ public class ScreenshoterTest : MonoBehaviour
 	}
 
 	/// <summary>
-	/// This runs from the ScreenshotManager event, and the flag hands the work over to FixedUpdate.
+	/// This runs from the ScreenshotManager event, and the flag hands the work over to Update.
 	/// </summary>
 	void ScreenshotSaved(string path) 
 	{
@@ -110,5 +106,6 @@ public class ScreenshoterTest : MonoBehaviour
 
 	public void DeleteLastScreenShot()
 	{
+		File.Delete(lastScreenShotURL);
 	}
 }

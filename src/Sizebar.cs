@@ -14,8 +14,8 @@ public class Sizebar : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		// Records the starting X scale only. The model is scaled from modelScale, which this
-		// script never assigns itself.
+		// The model is scaled from its starting scale.
+		modelScale = modelToScale.localScale;
 		lastSliderValue = modelToScale.localScale.x;
 	}
 	
