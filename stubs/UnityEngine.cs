@@ -353,7 +353,6 @@ namespace UnityEngine
 		internal static string levelToLoad;
 		static List<Routine> routines = new List<Routine>();
 		static int frame;
-		static double time, fixedTime;
 
 		public static void Load(string name)
 		{
@@ -370,17 +369,10 @@ namespace UnityEngine
 			Input.inputString = inputString;
 			Input.touches = touches;
 			Time.deltaTime = Time.timeScale / 60f;
-			time += Time.deltaTime;
 			foreach (MonoBehaviour behaviour in Live().Where(b => !b.started))
 			{
 				behaviour.started = true;
 				Call(behaviour, "Start");
-			}
-			for (float deltaTime = Time.deltaTime; fixedTime + 0.02 <= time; fixedTime += 0.02)
-			{
-				Time.deltaTime = 0.02f;
-				Each("FixedUpdate");
-				Time.deltaTime = deltaTime;
 			}
 			Each("Update");
 			Resume(false);
