@@ -83,7 +83,7 @@ public static class Scenes
 		gui.sceneGUI[8] = Gui(names[8], 0.5f, 0.9f, new Rect(), null, preview);
 		for (int i = 9; i < 12; i++)
 		{
-			gui.sceneGUI[i] = Gui(names[i], 0.5f, 0.2f, new Rect(), Art(names[i]), preview);
+			gui.sceneGUI[i] = Gui(names[i], 0.5f, 0.2f, new Rect(), Art(i == 9 ? "EmptyFB" : names[i]), preview);
 			ChangeButton button = gui.sceneGUI[i].gameObject.AddComponent<ChangeButton>();
 			button.firstTexture = gui.sceneGUI[i].texture;
 			button.enabled = false;
