@@ -105,7 +105,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject;
-		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public override string name { get { return gameObject.name; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public GUITexture guiTexture { get { return gameObject.guiTexture; } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
@@ -278,7 +278,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Stationary }
 
 	public struct Touch
 	{
