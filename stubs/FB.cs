@@ -40,7 +40,7 @@ public static class FB
 		IsLoggedIn = true;
 		UserId = "local-user";
 		hideUnity(true);
-		callback(new FBResult(JsonSerializer.Serialize(new { user_id = UserId, scope }), ""));
+		callback(new FBResult("", ""));
 	}
 
 	public static void API(string query, Facebook.HttpMethod method, Action<FBResult> callback, WWWForm form)
