@@ -17,7 +17,7 @@ public class MyScreenshotManager : MonoBehaviour
         if (Input.touchCount > 0 && Input.touches[0].phase == TouchPhase.Began ||
 		Input.GetKeyDown(KeyCode.Space))
         {
-			if(screenshotButton.HitTest(Input.GetTouch(0).position))
+			if(Input.GetKeyDown(KeyCode.Space) || screenshotButton.HitTest(Input.GetTouch(0).position))
 			{
 				StartCoroutine(TakeCapture());
 			}
@@ -29,7 +29,8 @@ public class MyScreenshotManager : MonoBehaviour
         yield return new WaitForEndOfFrame();
         // The name is taken from the current time to the second, so two captures in the same
         // second write to the same file.
-        texttoset.text = Application.persistentDataPath + "/Screenshots" + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".jpg";
+        string filename = Application.persistentDataPath + "/Screenshots" + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".jpg";
+        texttoset.text = filename;
      
         
         RenderTexture rt = new RenderTexture(Screen.width, Screen.height, 24);
@@ -45,7 +46,7 @@ public class MyScreenshotManager : MonoBehaviour
         Destroy(rt);
 
         bytes = screenShot.EncodeToJPG();
-        string filename = Application.persistentDataPath + "/Screenshots" + System.DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".jpg";
+        Destroy(screenShot);
 		lastScreenShotURL = filename;
         System.IO.File.WriteAllBytes(filename, bytes);
         Debug.Log(string.Format("Took screenshot to: {0}", filename));

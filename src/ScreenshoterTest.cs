@@ -26,6 +26,12 @@ public class ScreenshoterTest : MonoBehaviour
 		ScreenshotManager.ImageFinishedSaving += ImageAssetSaved;
 	}
 
+	void OnDestroy()
+	{
+		ScreenshotManager.ScreenshotFinishedSaving -= ScreenshotSaved;
+		ScreenshotManager.ImageFinishedSaving -= ImageAssetSaved;
+	}
+
 	void Update () 
 	{
 		if(Input.touchCount > 0)
@@ -73,6 +79,7 @@ public class ScreenshoterTest : MonoBehaviour
 	{
 		HUDApercuGroup.SetActive(false);
 
+		Destroy(HUDApercu.guiTexture.texture);
 		lastScreenShotText = null;
 		HUDApercu.guiTexture.texture = lastScreenShotText;
 	

@@ -294,8 +294,8 @@ namespace UnityEngine
 		public static string inputString = "";
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
-		// The player has no keyboard.
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		// The keyboard is what is typed: a space typed in the frame is the Space key going down.
+		public static bool GetKeyDown(KeyCode key) { return inputString.Contains(' '); }
 	}
 
 	public static class Screen
@@ -357,6 +357,7 @@ namespace UnityEngine
 		public static void Load(string name)
 		{
 			Console.WriteLine("LoadLevel " + name);
+			foreach (MonoBehaviour behaviour in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().Where(b => b.started)) Call(behaviour, "OnDestroy");
 			objects.Clear();
 			routines.Clear();
 			Application.loadedLevelName = name;

@@ -169,6 +169,9 @@ public class AppTests
 		string path = Camera.main.GetComponent<MyScreenshotManager>().lastScreenShotURL;
 		Assert.True(File.Exists(path));
 		Assert.StartsWith(Application.persistentDataPath + "/Screenshots", GameObject.Find("ScreenshotPath").GetComponent<GUIText>().text);
+		File.Delete(path);
+		Step("type: ");
+		Assert.True(File.Exists(Camera.main.GetComponent<MyScreenshotManager>().lastScreenShotURL));
 	}
 
 	[Fact]
