@@ -62,9 +62,9 @@ public class ScreenshoterTest : MonoBehaviour
 			bytes = File.ReadAllBytes(ScreenshotManager.path);
 			// The 2x2 size is a placeholder, because LoadImage resizes the texture to fit the
 			// decoded image.
-			Texture2D texi = new Texture2D(2, 2);
-			texi.LoadImage(bytes);
-			HUDApercu.guiTexture.texture = texi;
+			Texture2D previewTexture = new Texture2D(2, 2);
+			previewTexture.LoadImage(bytes);
+			HUDApercu.guiTexture.texture = previewTexture;
 			HUDApercuGroup.SetActive(true);
 			pictureSaved.SetActive(true);
 
